@@ -1,0 +1,10 @@
+using System;
+
+namespace GoogleMobileAds.Api {
+    /// <summary>
+    /// Carries the failure text when an ad fails to load.
+    /// </summary>
+    public class AdFailedToLoadEventArgs : EventArgs {
+        public string Message { get; set; }
+    }
+}

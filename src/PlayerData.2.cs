@@ -1,0 +1,34 @@
+using UnityEngine;
+
+/// <summary>
+/// Persistent player profile that survives scene loads.
+/// </summary>
+public class PlayerData: MonoBehaviour {
+    private static PlayerData sharedInstance;
+    public int RoomPosX;
+    public int RoomPosY;
+    public bool isFirst;
+    public int playerGold;
+    public int playerExp;
+    public int GameLimitPerDay;
+    public bool isLimited;
+    public long lowestTime;
+    public long extraTime;
+    public int playerGem;
+    public bool doubleReward;
+    public bool rotateRoom;
+    public bool isSoundEnabled;
+    public GameController gc;
+	
+    public void Awake()
+    {
+        // The last instance to awaken replaces the shared one.
+        sharedInstance = this;
+        DontDestroyOnLoad(gameObject);
+    }
+    
+    public static PlayerData getSharedInstance()
+    {
+        return sharedInstance;
+    }
+}
