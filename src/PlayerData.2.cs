@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Persistent player profile that survives scene loads.
 /// </summary>
-public class PlayerData: MonoBehaviour {
+public partial class PlayerData: MonoBehaviour {
     private static PlayerData sharedInstance;
     public int RoomPosX;
     public int RoomPosY;
@@ -25,6 +25,8 @@ public class PlayerData: MonoBehaviour {
         // The last instance to awaken replaces the shared one.
         sharedInstance = this;
         DontDestroyOnLoad(gameObject);
+        playerGold = PlayerPrefs.GetInt ("PlayerGold");
+        playerExp = PlayerPrefs.GetInt ("PlayerExp");
     }
     
     public static PlayerData getSharedInstance()

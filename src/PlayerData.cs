@@ -1,16 +1,7 @@
 using UnityEngine;
 
-public class PlayerData {
-    /// <summary>
-    /// Single shared instance. This is a plain class, not a MonoBehaviour, so Unity never calls
-    /// Start and Update here.
-    /// </summary>
-    public static readonly PlayerData sharedInstance = new PlayerData();
+public partial class PlayerData {
     public bool thisPlayerID;
-    public int playerGold;
-    public int playerExp;
-
-    public GameController gc;
 
     public string debugText = "Not Ready";
 
@@ -26,10 +17,5 @@ public class PlayerData {
     int PlayerExp {
         get { return playerExp; }
         set { playerExp = value; }
-    }
-
-    public static PlayerData getSharedInstance()
-    {
-        return sharedInstance;
     }
 }

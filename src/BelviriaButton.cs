@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// A tab button of the shop and equipment menus; they only move its transform.
+/// </summary>
+public class BelviriaButton : MonoBehaviour {
+}

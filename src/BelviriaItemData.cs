@@ -1,0 +1,5 @@
+public class BelviriaItemData {
+	public string id;
+	public string name;
+	public string desc;
+}

@@ -1,0 +1,5 @@
+/// <summary>
+/// Declared for BelviriaGameData.allItemStoreData; nothing loads it.
+/// </summary>
+public class BelviriaItemStoreData {
+}

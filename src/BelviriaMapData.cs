@@ -1,0 +1,5 @@
+public class BelviriaMapData {
+	public string id;
+	public string name;
+	public string desc;
+}

@@ -1,0 +1,5 @@
+/// <summary>
+/// Declared for BelviriaGameData.allPremiumItemData; nothing loads it.
+/// </summary>
+public class BelviriaPremiumItemData {
+}

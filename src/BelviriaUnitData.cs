@@ -1,0 +1,5 @@
+public class BelviriaUnitData {
+	public string unitID;
+	public string unitName;
+	public string unitDescription;
+}

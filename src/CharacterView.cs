@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// The lobby's character view.
+/// </summary>
+public class CharacterView : MonoBehaviour {
+
+	public void Hide() {
+		gameObject.SetActive(false);
+	}
+}

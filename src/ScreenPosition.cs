@@ -1,0 +1,14 @@
+/// <summary>
+/// Screen anchors for ScreenPlacementExtension.
+/// </summary>
+public enum ScreenPosition {
+	UpperLeft,
+	UpperMiddle,
+	UpperRight,
+	Left,
+	Middle,
+	Right,
+	LowerLeft,
+	LowerMiddle,
+	LowerRight
+}

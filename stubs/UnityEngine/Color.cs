@@ -1,0 +1,15 @@
+// Stand-in for the Unity engine (see README): a colour.
+namespace UnityEngine {
+	public struct Color {
+		public float r, g, b, a;
+
+		public Color (float r, float g, float b, float a) {
+			this.r = r;
+			this.g = g;
+			this.b = b;
+			this.a = a;
+		}
+
+		public static Color red { get { return new Color (1, 0, 0, 1); } }
+	}
+}

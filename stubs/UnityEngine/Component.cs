@@ -1,0 +1,28 @@
+// Stand-in for the Unity engine (see README): a part attached to a GameObject.
+namespace UnityEngine {
+	public class Component : Object {
+		public GameObject gameObject { get; internal set; }
+
+		public Transform transform {
+			get { return gameObject.transform; }
+		}
+
+		public override string name {
+			get { return gameObject.name; }
+			set { gameObject.name = value; }
+		}
+
+		public string tag {
+			get { return gameObject.tag; }
+			set { gameObject.tag = value; }
+		}
+
+		public T GetComponent<T> () {
+			return gameObject.GetComponent<T> ();
+		}
+
+		public bool CompareTag (string value) {
+			return gameObject.tag == value;
+		}
+	}
+}

@@ -1,0 +1,6 @@
+// Stand-in for the Unity engine (see README): the keys the scripts read.
+namespace UnityEngine {
+	public enum KeyCode {
+		Escape
+	}
+}

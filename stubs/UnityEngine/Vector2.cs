@@ -1,0 +1,35 @@
+// Stand-in for the Unity engine (see README): a 2D vector.
+namespace UnityEngine {
+	public struct Vector2 {
+		public float x, y;
+
+		public Vector2 (float x, float y) {
+			this.x = x;
+			this.y = y;
+		}
+
+		public static Vector2 zero { get { return new Vector2 (0, 0); } }
+		public static Vector2 up { get { return new Vector2 (0, 1); } }
+
+		public float magnitude { get { return Mathf.Sqrt (x * x + y * y); } }
+
+		public Vector2 normalized {
+			get {
+				float m = magnitude;
+				return m > 1e-5f ? new Vector2 (x / m, y / m) : zero;
+			}
+		}
+
+		public static Vector2 operator + (Vector2 a, Vector2 b) { return new Vector2 (a.x + b.x, a.y + b.y); }
+		public static Vector2 operator - (Vector2 a, Vector2 b) { return new Vector2 (a.x - b.x, a.y - b.y); }
+		public static Vector2 operator - (Vector2 a) { return new Vector2 (-a.x, -a.y); }
+		public static Vector2 operator * (Vector2 a, float d) { return new Vector2 (a.x * d, a.y * d); }
+		public static Vector2 operator / (Vector2 a, float d) { return new Vector2 (a.x / d, a.y / d); }
+		public static implicit operator Vector3 (Vector2 v) { return new Vector3 (v.x, v.y, 0); }
+		public static implicit operator Vector2 (Vector3 v) { return new Vector2 (v.x, v.y); }
+
+		public override string ToString () {
+			return "(" + x.ToString ("F2", System.Globalization.CultureInfo.InvariantCulture) + ", " + y.ToString ("F2", System.Globalization.CultureInfo.InvariantCulture) + ")";
+		}
+	}
+}

@@ -1,0 +1,10 @@
+// Stand-in for the Unity engine (see README): a coroutine wait of some seconds of game time.
+namespace UnityEngine {
+	public class WaitForSeconds {
+		internal readonly float seconds;
+
+		public WaitForSeconds (float seconds) {
+			this.seconds = seconds;
+		}
+	}
+}
