@@ -29,7 +29,7 @@ namespace UnityEngine {
 		}
 
 		public override bool Equals (object other) {
-			return other is Object o ? this == o : false;
+			return ReferenceEquals (this, other);
 		}
 
 		public override int GetHashCode () {

@@ -1,4 +1,4 @@
-// Replacement for the Google Mobile Ads plugin (see README): banner positions.
+// Stand-in for the Google Mobile Ads service (see README): banner positions.
 namespace GoogleMobileAds.Api {
 	public enum AdPosition {
 		Top

@@ -1,4 +1,4 @@
-// Replacement for the Google Mobile Ads plugin (see README): an ad request and its builder.
+// Stand-in for the Google Mobile Ads service (see README): an ad request and its builder.
 namespace GoogleMobileAds.Api {
 	public class AdRequest {
 		public const string TestDeviceSimulator = "SIMULATOR";

@@ -1,4 +1,4 @@
-// Replacement for the Google Mobile Ads plugin (see README): banner sizes.
+// Stand-in for the Google Mobile Ads service (see README): banner sizes.
 namespace GoogleMobileAds.Api {
 	public enum AdSize {
 		SmartBanner

@@ -1,4 +1,4 @@
-// Replacement for the Google Mobile Ads plugin (see README): a banner; loading always succeeds.
+// Stand-in for the Google Mobile Ads service (see README): a banner; loading always succeeds.
 using System;
 
 namespace GoogleMobileAds.Api {

@@ -1,4 +1,4 @@
-// Replacement for the Google Mobile Ads plugin (see README): the targeting gender.
+// Stand-in for the Google Mobile Ads service (see README): the targeting gender.
 namespace GoogleMobileAds.Api {
 	public enum Gender {
 		Male

@@ -1,4 +1,4 @@
-// Replacement for the Google Mobile Ads plugin (see README): a full-screen ad; loading always succeeds and a shown ad closes after a second.
+// Stand-in for the Google Mobile Ads service (see README): a full-screen ad; loading always succeeds and a shown ad closes after a second.
 using System;
 using UnityEngine;
 

@@ -1,4 +1,4 @@
-// Replacement for the Google Mobile Ads plugin (see README): the on-screen object of a shown interstitial ad.
+// Stand-in for the Google Mobile Ads service (see README): the on-screen object of a shown interstitial ad.
 using UnityEngine;
 
 namespace GoogleMobileAds.Api {
