@@ -54,35 +54,42 @@ namespace Player {
 				Console.WriteLine ("no object or component: " + m.Groups [1].Value);
 				return;
 			}
-			List<object> receivers = new List<object> ();
-			if (target is GameObject go) {
-				receivers.AddRange (go.GetComponents<Component> ());
-			} else {
-				receivers.Add (target);
-			}
-			foreach (object receiver in receivers) {
-				foreach (MethodInfo method in receiver.GetType ().GetMethods ()) {
-					if (method.Name == m.Groups [2].Value && method.GetParameters ().Length == args.Count) {
-						try {
-							method.Invoke (receiver, Convert (method.GetParameters (), args));
-						} catch (TargetInvocationException e) {
-							Debug.LogError (e.InnerException);
-						}
-						return;
-					}
-				}
-			}
 			GameObject owner = target as GameObject ?? ((Component)target).gameObject;
-			foreach (MethodInfo method in typeof (ScreenPlacementExtension).GetMethods ()) {
-				ParameterInfo[] ps = method.GetParameters ();
-				if (method.Name == m.Groups [2].Value && ps.Length == args.Count + 1 && ps [0].ParameterType == typeof (GameObject)) {
-					List<object> values = new List<object> { owner };
-					values.AddRange (Convert (ps [1..], args));
-					method.Invoke (null, values.ToArray ());
+			object[] receivers = target is GameObject ? owner.GetComponents<Component> () : new[] { target };
+			foreach (object receiver in receivers) {
+				if (TryCall (receiver.GetType ().GetMethods (), receiver, null, m.Groups [2].Value, args)) {
 					return;
 				}
 			}
+			if (TryCall (typeof (ScreenPlacementExtension).GetMethods (), null, owner, m.Groups [2].Value, args)) {
+				return;
+			}
 			Console.WriteLine ("no method " + m.Groups [2].Value + " with " + args.Count + " argument(s) on " + m.Groups [1].Value);
+		}
+
+		/// <summary>Calls the method of that name taking these arguments (after the object itself
+		/// for an extension method of GameObject).</summary>
+		static bool TryCall (MethodInfo[] methods, object receiver, GameObject self, string name, List<string> args) {
+			int skip = self == null ? 0 : 1;
+			foreach (MethodInfo method in methods) {
+				ParameterInfo[] ps = method.GetParameters ();
+				if (method.Name == name && ps.Length == args.Count + skip && (self == null || ps [0].ParameterType == typeof (GameObject))) {
+					List<object> values = new List<object> ();
+					if (self != null) {
+						values.Add (self);
+					}
+					try {
+						values.AddRange (Convert (ps [skip..], args));
+						method.Invoke (receiver, values.ToArray ());
+					} catch (TargetInvocationException e) {
+						Debug.LogError (e.InnerException);
+					} catch (FormatException e) {
+						Console.WriteLine (e.Message);
+					}
+					return true;
+				}
+			}
+			return false;
 		}
 
 		static object Find (string name) {
