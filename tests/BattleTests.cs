@@ -90,10 +90,12 @@ namespace Tests {
 				EngineHost.Frame ();
 			}
 			Assert.InRange (HP (Enemy), 0.65f, 0.76f);
+			Assert.NotNull (GameObject.Find ("Explosion(Clone)"));
 			Damage popup = Get<Damage> ();
 			Assert.Equal (((int)System.Math.Round ((1 - HP (Enemy)) * 100)).ToString (), popup.label.text);
 			Type ("wait 1.1");
 			Assert.Null (Get<Damage> ());
+			Assert.Null (GameObject.Find ("Explosion(Clone)"));
 			Assert.False (Game.isAITurn);
 			Type ("wait 0.9");
 			Assert.True (Game.isAITurn);
