@@ -24,7 +24,7 @@ namespace Player {
 			}
 			List<string> lines = new List<string> ();
 			foreach (KeyValuePair<GameObject, State> pair in last) {
-				if (!now.ContainsKey (pair.Key) && pair.Value.active && !(pair.Value.parent != null && !now.ContainsKey (pair.Value.parent))) {
+				if (!now.ContainsKey (pair.Key) && pair.Value.active && (pair.Value.parent is null || now.ContainsKey (pair.Value.parent))) {
 					lines.Add ("hidden " + pair.Value.path);
 				}
 			}

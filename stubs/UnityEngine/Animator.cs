@@ -4,10 +4,7 @@ using System.Collections.Generic;
 namespace UnityEngine {
 	public class Animator : Behaviour {
 		readonly Dictionary<string, bool> bools = new Dictionary<string, bool> ();
-		public string lastTrigger;
-
 		public void SetTrigger (string trigger) {
-			lastTrigger = trigger;
 		}
 
 		public void SetBool (string parameter, bool value) {

@@ -88,10 +88,6 @@ namespace UnityEngine {
 			return null;
 		}
 
-		public bool CompareTag (string value) {
-			return tag == value;
-		}
-
 		public void SendMessage (string methodName, SendMessageOptions options) {
 			foreach (Component c in components.ToArray ()) {
 				if (c is MonoBehaviour mb) {

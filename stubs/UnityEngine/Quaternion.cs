@@ -25,10 +25,6 @@ namespace UnityEngine {
 			return Axis (e.y, 0, 1, 0) * Axis (e.x, 1, 0, 0) * Axis (e.z, 0, 0, 1);
 		}
 
-		public static Quaternion Euler (float x, float y, float z) {
-			return Euler (new Vector3 (x, y, z));
-		}
-
 		public Vector3 eulerAngles {
 			get {
 				float ex = Mathf.Asin (Mathf.Clamp (2 * (w * x - y * z), -1f, 1f));

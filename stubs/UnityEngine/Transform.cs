@@ -14,16 +14,8 @@ namespace UnityEngine {
 			set { SetParent (value, true); }
 		}
 
-		public int childCount {
-			get { return children.Count; }
-		}
-
 		public Transform GetChild (int index) {
 			return children [index];
-		}
-
-		public int GetSiblingIndex () {
-			return parentTransform == null ? 0 : parentTransform.children.IndexOf (this);
 		}
 
 		public void SetParent (Transform newParent, bool worldPositionStays) {
@@ -44,10 +36,6 @@ namespace UnityEngine {
 				rotation = rot;
 			}
 			EngineHost.Refresh (gameObject);
-		}
-
-		public void SetParent (Transform newParent) {
-			SetParent (newParent, true);
 		}
 
 		public void SetAsFirstSibling () {
