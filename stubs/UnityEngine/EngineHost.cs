@@ -134,12 +134,16 @@ namespace UnityEngine {
 				}
 			}
 			coroutines.RemoveAll (co => co.stopped);
+			DestroyQueued ();
+			Input.EndFrame ();
+			LoadPending ();
+		}
+
+		static void DestroyQueued () {
 			foreach (Object obj in destroyQueue.ToArray ()) {
 				DestroyNow (obj);
 			}
 			destroyQueue.Clear ();
-			Input.EndFrame ();
-			LoadPending ();
 		}
 
 		static bool Running (MonoBehaviour mb) {
@@ -175,10 +179,7 @@ namespace UnityEngine {
 			Application.loadedLevelName = name;
 			events.Add ("scene " + name + " loaded");
 			Build (build);
-			foreach (Object obj in destroyQueue.ToArray ()) {
-				DestroyNow (obj);
-			}
-			destroyQueue.Clear ();
+			DestroyQueued ();
 		}
 
 		internal static void Resume (Coroutine co) {
