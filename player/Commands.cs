@@ -20,6 +20,15 @@ namespace Player {
 			if (words [0] == "quit") {
 				return false;
 			}
+			try {
+				Act (line.Trim (), words);
+			} catch (Exception e) when (e is FormatException || e is ArgumentException || e is InvalidCastException || e is OverflowException) {
+				Console.WriteLine ("not understood: " + line.Trim () + " (" + (e is InvalidCastException ? "an argument of a type that cannot be typed" : e.Message) + ")");
+			}
+			return true;
+		}
+
+		static void Act (string line, string[] words) {
 			if (words [0] == "wait" && words.Length == 2) {
 				EngineHost.Run (float.Parse (words [1], CultureInfo.InvariantCulture));
 			} else if (words [0] == "key" && words.Length == 2) {
@@ -31,10 +40,9 @@ namespace Player {
 				EngineHost.SetTouch (phase, float.Parse (words [2], CultureInfo.InvariantCulture), float.Parse (words [3], CultureInfo.InvariantCulture));
 				EngineHost.Frame ();
 			} else {
-				Call (line.Trim ());
+				Call (line);
 				EngineHost.Frame ();
 			}
-			return true;
 		}
 
 		/// <summary>"Target.Method [args]": Target is a component type or an object name, the first
@@ -83,8 +91,6 @@ namespace Player {
 						method.Invoke (receiver, values.ToArray ());
 					} catch (TargetInvocationException e) {
 						Debug.LogError (e.InnerException);
-					} catch (FormatException e) {
-						Console.WriteLine (e.Message);
 					}
 					return true;
 				}
