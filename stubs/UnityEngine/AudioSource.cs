@@ -1,15 +1,33 @@
-// Stand-in for the Unity engine (see README): plays clips; what it plays is kept for the screen print.
+// Stand-in for the Unity engine (see README): plays clips; what it plays, and each volume change of
+// the music, are kept for the screen print.
 namespace UnityEngine {
 	public class AudioSource : Behaviour {
 		public AudioClip clip;
-		public float volume = 1;
+		float level = 1;
+		bool playsMusic;
+
+		public float volume {
+			get { return level; }
+			set {
+				bool changed = value != level;
+				level = value;
+				if (playsMusic && changed) {
+					Tell ("music", clip);
+				}
+			}
+		}
 
 		public void Play () {
-			EngineHost.events.Add ("music " + (clip == null ? "none" : clip.name) + " at volume " + volume);
+			playsMusic = true;
+			Tell ("music", clip);
 		}
 
 		public void PlayOneShot (AudioClip oneShot) {
-			EngineHost.events.Add ("sound " + (oneShot == null ? "none" : oneShot.name) + " at volume " + volume);
+			Tell ("sound", oneShot);
+		}
+
+		void Tell (string kind, AudioClip played) {
+			EngineHost.events.Add (kind + " " + (played == null ? "none" : played.name) + " at volume " + volume);
 		}
 	}
 }

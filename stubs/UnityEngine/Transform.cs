@@ -14,6 +14,10 @@ namespace UnityEngine {
 			set { SetParent (value, true); }
 		}
 
+		public int childCount {
+			get { return children.Count; }
+		}
+
 		public Transform GetChild (int index) {
 			return children [index];
 		}
