@@ -202,7 +202,7 @@ public static string OutputMessage {
 		SetDebugText ("HandleInterstitialClosed event received");
         
         adsWaitingPanel.SetActive(false);
-
+        RequestInterstitial();
 	}
 
 	public void HandleInterstitialLeftApplication (object sender, EventArgs args)

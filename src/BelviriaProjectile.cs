@@ -70,7 +70,6 @@ public class BelviriaProjectile : MonoBehaviour {
 
 	public virtual void ResetProperties () {
 		beforeSpawnElapsed = 0;
-		beforeSpawn = false;
 
 		unlimitedElapsed = 0;
 
@@ -189,7 +188,7 @@ public class BelviriaProjectile : MonoBehaviour {
 
 
 		if (repeatable && !spawnEnded) {
-			if (repeatDelay > 0 && repeatElapsed < repeatDelay) {
+			if (repeatDelay <= 0 || repeatElapsed < repeatDelay) {
 				repeatElapsed += Time.deltaTime;
 				if (repeatElapsed >= repeatDelay) {
 					// Completes after maxRepeat extra bursts; e.g. maxRepeat 2 gives three bursts
@@ -274,7 +273,12 @@ public class BelviriaProjectile : MonoBehaviour {
 
 			// Force is applied after ReInit and registration so the bullet is live when it starts
 			// moving; power scales cos and sin of the angle in radians.
-			bullet.GetComponent<Rigidbody2D> ().AddForce (new Vector2 (Mathf.Cos(shootAngle) * shootPower, Mathf.Sin(shootAngle) * shootPower));
+			Vector2 shotForce = new Vector2 (Mathf.Cos(shootAngle) * shootPower, Mathf.Sin(shootAngle) * shootPower);
+			if (hasRigidbody3D) {
+				curSpawnedObject.GetComponent <Rigidbody> ().AddForce (shotForce);
+			} else {
+				bullet.GetComponent<Rigidbody2D> ().AddForce (shotForce);
+			}
 
 		}
 	}

@@ -159,14 +159,14 @@ public class BelviriaUnit : MonoBehaviour {
 		
 		hit = Physics2D.Linecast(colTarget.position, wallSensor.position, 1 << LayerMask.NameToLayer("Ground"));
 		if(hit.collider != null) {
-			// A wall only counts when the hit surface faces the way the unit is heading, so a
-			// slope behind it does not block.
+			// A wall only counts when the hit surface faces back toward the unit, against the way
+			// it is heading, so a slope behind it does not block.
 			if(transform.localScale.x < 0) {
-				if(hit.normal.x < -0.9f) {
+				if(hit.normal.x > 0.9f) {
 					IsWallDetected = true;
 				}
 			}else if(transform.localScale.x > 0) {
-				if(hit.normal.x > 0.9f) {
+				if(hit.normal.x < -0.9f) {
 					IsWallDetected = true;
 				}
 			}
@@ -194,7 +194,7 @@ public class BelviriaUnit : MonoBehaviour {
 			// Once fuel is spent, movement stays locked until InitTurn resets it next turn.
 			if(movementElapsed >= movementTime) {
 				EmptyFuel = true;
-				IsMoving = false;
+				StopMoving();
 			}
 		}
 	}
@@ -349,7 +349,7 @@ public class BelviriaUnit : MonoBehaviour {
 		float angle = Mathf.Atan2(y, x) * Mathf.Rad2Deg;
 		
 		// Tilt is clamped to ±30 degrees: angles above 100 are treated as the negative side and
-		// raised to at least 330 degrees, which is -30.
+		// raised to at least 330 degrees, which is -30; angles below -30 are raised to -30.
 		if(angle != 0) {
 			if(angle > 100) {
 				if(angle < 330) {
@@ -357,6 +357,8 @@ public class BelviriaUnit : MonoBehaviour {
 				}
 			}else if(angle > 30) {
 				angle = 30;
+			}else if(angle < -30) {
+				angle = -30;
 			}
 		}
 		

@@ -364,11 +364,9 @@ public class ComputerAI : MonoBehaviour {
 		isActive = true;
 		obstacleSightRay = new Ray2D ((Vector2)obstacleSight.position, (Vector2)obstacleSight.right);
 
-		// The second argument is a direction, so a point 15 units along the ray is used as the
-		// cast direction, not its end.
-		RaycastHit2D hit = Physics2D.Raycast (obstacleSight.position, obstacleSightRay.GetPoint (15));
+		RaycastHit2D hit = Physics2D.Raycast (obstacleSight.position, obstacleSightRay.direction);
 		Debug.DrawLine (obstacleSightRay.origin, obstacleSightRay.GetPoint (15));
-		Debug.DrawRay (obstacleSightRay.origin, obstacleSightRay.GetPoint (15), Color.red);
+		Debug.DrawRay (obstacleSightRay.origin, obstacleSightRay.direction * 15, Color.red);
 
 		if (hit.collider != null) {
 

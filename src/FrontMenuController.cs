@@ -118,10 +118,6 @@ public class FrontMenuController : MonoBehaviour {
 		
 		currentMenu = allMenus[currentMenuIndex];
 		currentMenu.Activate();
-
-        // This plays the OK sound a second time, with no null check, so it requires a
-        // BelviriaResource instance.
-        BelviriaResource.instance.PlayOKSound();
 	}
 	
 	public void OnVersus() {

@@ -104,8 +104,8 @@ public class GameController : BelviriaMonoBehaviour {
 	float arrowHoldDelay = 0.15f;
 	float arrowRapidDelay = 0.03f;
 	/// <summary>
-	/// Names given at random to computer players in InitPlayers. Two computer players can draw the
-	/// same name.
+	/// Names given at random to computer players in InitPlayers, each one no other player holds,
+	/// since actions find their player by name.
 	/// </summary>
 	string[] randomName = new string[] {
 		"Joko",
@@ -265,6 +265,9 @@ public class GameController : BelviriaMonoBehaviour {
 					}
 					if (tempPlayer.isAI) {
 						int randomIndex = Random.Range (0, randomName.Length);
+						while (GetPlayerByName (randomName [randomIndex]) != null) {
+							randomIndex = Random.Range (0, randomName.Length);
+						}
 						tempPlayer.connectionUserName = randomName [randomIndex];
 					}
 					UnitHPBar tempHPBar = Instantiate (GameResource.core.hpBar);
@@ -543,6 +546,10 @@ public class GameController : BelviriaMonoBehaviour {
 
 	public void AngleDown () {
 		if (IsGameOver) {
+			return;
+		}
+
+		if (AlreadyShooting) {
 			return;
 		}
 		curShootAngle--;
@@ -966,7 +973,7 @@ public class GameController : BelviriaMonoBehaviour {
 
 	public void DismissNotification () {
 		notificationPanel.SetActive (false);
-		IsGameStarted = true;
+		IsGameStarted = !missionPanel.activeSelf && !IsGameOver;
 	}
 
 	public void TryToEndGame () {

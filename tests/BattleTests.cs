@@ -45,7 +45,7 @@ namespace Tests {
 		}
 
 		[Fact]
-		public void UnitTiltsWithTheGroundUpToThirtyDegrees () {
+		public void UnitTiltsWithTheGroundUpToThirtyDegreesAndSeesWallsAhead () {
 			Battle ();
 			GameObject step = new GameObject ("Step");
 			step.tag = "Ground";
@@ -54,6 +54,19 @@ namespace Tests {
 			step.transform.position = Mine.footFrontSensor.transform.position + new Vector3 (0, -0.25f, 0);
 			Type ("wait 0.1");
 			Assert.Equal (30, Mine.transform.eulerAngles.z, 2);
+			BoxCollider2D box = step.GetComponent<BoxCollider2D> ();
+			box.size = new Vector2 (0.65f, 0.5f);
+			step.transform.position = Mine.transform.position + new Vector3 (-0.375f, 0.25f, 0);
+			Type ("wait 0.1");
+			Assert.Equal (330, Mine.transform.eulerAngles.z, 2);
+			box.size = new Vector2 (0.3f, 2);
+			step.transform.position = Mine.transform.position + new Vector3 (0.8f, 1, 0);
+			Type ("wait 0.1");
+			Assert.True (Mine.IsWallDetected);
+			Mine.transform.localScale = new Vector3 (-1, 1, 1);
+			step.transform.position = Mine.transform.position + new Vector3 (-0.8f, 1, 0);
+			Type ("wait 0.1");
+			Assert.True (Mine.IsWallDetected);
 		}
 
 		[Fact]
@@ -133,6 +146,42 @@ namespace Tests {
 					Assert.Equal (0, dealt, 2);
 				}
 			}
+		}
+
+		[Fact]
+		public void ProjectileWaitsItsBeforeSpawnDelayAndRepeatsWithNoRepeatDelay () {
+			Battle ();
+			UntilHumanTurn ();
+			BelviriaProjectile shot = Mine.projectiles [1];
+			shot.beforeSpawn = true;
+			shot.beforeSpawnDelay = 1;
+			shot.repeatable = true;
+			shot.maxRepeat = 1;
+			Type ("GameController.ChargePower", "wait 0.5", "GameController.ReleaseShoot", "wait 1");
+			Assert.Null (GameObject.Find ("Bullet(Clone)"));
+			Type ("wait 0.3");
+			Assert.NotNull (GameObject.Find ("Bullet(Clone)"));
+			for (int i = 0; i < 2000 && !Game.isAITurn; i++) {
+				EngineHost.Frame ();
+			}
+			Assert.Equal (0, Mine.totalBulletLeft);
+			Assert.True (Game.isAITurn);
+		}
+
+		[Fact]
+		public void ProjectileWithA3DBodyPushesThatBody () {
+			Battle ();
+			UntilHumanTurn ();
+			BelviriaProjectile shot = Mine.projectiles [1];
+			GameObject bullet = new GameObject ("Ball");
+			bullet.AddComponent<BelviriaBullet> ();
+			bullet.AddComponent<Rigidbody> ();
+			bullet.SetActive (false);
+			shot.bullets [0] = bullet.transform;
+			shot.hasRigidbody2D = false;
+			shot.hasRigidbody3D = true;
+			Type ("GameController.ChargePower", "wait 0.5", "GameController.ReleaseShoot", "wait 0.3");
+			Assert.True (GameObject.Find ("Ball(Clone)").GetComponent<Rigidbody> ().velocity.x > 0);
 		}
 
 		[Fact]
@@ -219,6 +268,18 @@ namespace Tests {
 			Assert.True (Game.AlreadyShooting);
 			Assert.True (Enemy.angleBar.curAngle > 0);
 			Assert.True (Enemy.TurnDelay >= 50);
+		}
+
+		[Fact]
+		public void ComputerSeesAnObstacleAlongItsSight () {
+			Battle ();
+			ComputerAI ai = Game.teamA [0].ai;
+			GameObject rock = new GameObject ("Rock");
+			rock.AddComponent<BoxCollider2D> ().size = new Vector2 (0.5f, 0.3f);
+			rock.transform.position = ai.obstacleSight.position + ai.obstacleSight.right * 10;
+			Type ("wait 0.1");
+			Assert.True (ai.isThereAnyObstacles);
+			Assert.Same (rock.transform, ai.obstacleFromUnit);
 		}
 	}
 }

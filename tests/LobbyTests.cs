@@ -176,7 +176,7 @@ namespace Tests {
 			Assert.True (Shown ("Interstitial Ad"));
 			Type ("wait 1");
 			Assert.False (Shown ("Interstitial Ad"));
-			Type ("AdsScript.RequestInterstitial", "AdsScript.ShowInterstitialInGamePlay");
+			Type ("AdsScript.ShowInterstitialInGamePlay");
 			Assert.True (Shown ("Ads Waiting Panel"));
 			Type ("wait 1");
 			Assert.False (Shown ("Ads Waiting Panel"));
@@ -185,9 +185,9 @@ namespace Tests {
 		[Fact]
 		public void InterstitialRetriesEveryFiveSecondsUntilLoaded () {
 			Start ();
-			Type ("wait 6", "AdsScript.ShowInterstitial", "wait 5");
+			Type ("wait 5.5", "AdsScript.ShowInterstitial", "wait 4.9");
 			Assert.False (Shown ("Interstitial Ad"));
-			Type ("AdsScript.RequestInterstitial", "wait 5");
+			Type ("wait 0.2");
 			Assert.True (Shown ("Interstitial Ad"));
 		}
 	}
